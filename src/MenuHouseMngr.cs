@@ -322,6 +322,7 @@ public class MenuHouseMngr : MonoBehaviour
     public void BtnResetUserDataClick()
     {
         PlayerPrefs.DeleteAll();
+        UserSettings.instance.Start();
 
         if (vallanorAdMngr != null)
         {

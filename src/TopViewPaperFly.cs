@@ -7,7 +7,7 @@ public class TopViewPaperFly : MonoBehaviour
 
     private void Start()
     {
-
+        StartGame();
     }
 
     public void StartGame()
