@@ -95,7 +95,7 @@ public class VallanorAdMngr : MonoBehaviour
     public void Purchased()
     {
         bUserPurchased = true;
-        bGoogleBannerLoaded = false;
         HideAds();
+        bGoogleBannerLoaded = false;
     }
 }
