@@ -162,7 +162,7 @@ public class LevelTests
         Assert.True(vPlane.z > 5f);
         Assert.Equal(7.5f, Plane().rigidbody.velocity.magnitude, 2);
         Assert.True(Vector3.Distance(tCam.position, GameObject.FindGameObjectWithTag("CamPoint").transform.position) < 1.5f);
-        Assert.True(Vector3.Dot(tCam.forward, (vPlane - tCam.position).normalized) > 0.99f);
+        Assert.True(Vector3.Distance(tCam.forward, (vPlane - tCam.position).normalized) < 0.15f);
 
         sScreen = Game.Run("key W", "wait 0.75");
         Assert.Contains("WindTime: 4.0/10", sScreen);

@@ -10,13 +10,9 @@ namespace Soomla
     public abstract class SoomlaEntity<T>
     {
         public string ID;
-        public string Name;
-        public string Description;
 
-        protected SoomlaEntity(string name, string description, string id)
+        protected SoomlaEntity(string id)
         {
-            Name = name;
-            Description = description;
             ID = id;
         }
     }
@@ -35,7 +31,7 @@ namespace Soomla.Store
 
     public abstract class VirtualItem : SoomlaEntity<VirtualItem>
     {
-        protected VirtualItem(string name, string description, string itemId) : base(name, description, itemId)
+        protected VirtualItem(string name, string description, string itemId) : base(itemId)
         {
         }
     }
@@ -43,13 +39,11 @@ namespace Soomla.Store
     public class MarketItem
     {
         public string ProductId;
-        public double Price;
         public string MarketPriceAndCurrency;
 
         public MarketItem(string productId, double price)
         {
             ProductId = productId;
-            Price = price;
             MarketPriceAndCurrency = "$" + price.ToString("0.00", CultureInfo.InvariantCulture);
         }
     }

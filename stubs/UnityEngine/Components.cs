@@ -45,8 +45,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public class ParticleSystem : Component
@@ -72,11 +70,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -177,11 +176,6 @@ namespace UnityEngine
         {
             object val;
             return dictValues.TryGetValue(key, out val) && val is float ? (float)val : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return dictValues.ContainsKey(key);
         }
 
         public static void SetInt(string key, int value)

@@ -58,11 +58,6 @@ namespace UnityEngine
         public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
         public static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -219,13 +214,6 @@ namespace UnityEngine
             Matrix4x4 mat = new Matrix4x4();
             mat.m = new float[] { vX.x, vY.x, vZ.x, pos.x, vX.y, vY.y, vZ.y, pos.y, vX.z, vY.z, vZ.z, pos.z, 0f, 0f, 0f, 1f };
             return mat;
-        }
-
-        public float this[int row, int column] { get { return m[row * 4 + column]; } }
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            return new Vector3(m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3], m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7], m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11]);
         }
 
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)

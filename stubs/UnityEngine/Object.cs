@@ -73,10 +73,6 @@ namespace UnityEngine
             return listFound.ToArray();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
@@ -86,10 +82,6 @@ namespace UnityEngine
         internal bool bKeep;
 
         public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -343,13 +335,6 @@ namespace UnityEngine
 
         public Transform root { get { return trParent == null ? this : trParent.root; } }
 
-        public int childCount { get { return listChildren.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return listChildren[index];
-        }
-
         public Vector3 position
         {
             get { return trParent == null ? localPosition : trParent.position + trParent.rotation * localPosition; }
@@ -366,12 +351,6 @@ namespace UnityEngine
         {
             get { return localRotation.eulerAngles; }
             set { localRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
