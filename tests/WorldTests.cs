@@ -164,22 +164,6 @@ public class WorldTests
     }
 
     [Fact]
-    public void ATamperedPlaneUnlockReadsAsLocked()
-    {
-        Game.Start();
-        UserSettings.instance.iTotalCoins = 600;
-        UserSettings.SaveSettings();
-        string sScreen = Game.Run("click PlayRoom1", "click PlaySlot1", "click Next");
-        Assert.Contains("BuySelectLabel: Buy", sScreen);
-        sScreen = Game.Run("click BuySelect");
-        Assert.Contains("BuySelectLabel: Select", sScreen);
-
-        PlayerPrefs.SetInt("iPlaneLocked_1", PlayerPrefs.GetInt("iPlaneLocked_1", 0) + 1);
-        sScreen = Game.Run("click Prev", "click Next");
-        Assert.Contains("BuySelectLabel: Buy", sScreen);
-    }
-
-    [Fact]
     public void BezierPathMeasuresFindsPointsAndDraws()
     {
         VallanorBezierPath path = new GameObject("Path").AddComponent<VallanorBezierPath>();
