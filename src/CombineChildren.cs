@@ -27,7 +27,7 @@ public class CombineChildren : MonoBehaviour
 		MeshFilter[] meshFilters = GetComponentsInChildren<MeshFilter>();
 		foreach (MeshFilter meshFilter in meshFilters)
 		{
-			if (meshFilter.sharedMesh == null)
+			if (meshFilter.sharedMesh == null || meshFilter.renderer == null || meshFilter.renderer.sharedMaterial == null)
 				continue;
 			
 			CombineInstance ci = new CombineInstance();

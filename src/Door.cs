@@ -40,7 +40,7 @@ public class Door : MonoBehaviour
     {
         paperFly = paperFlySelected;
 
-        transform.localEulerAngles = (state == States.Closed) ? rotClosed : rotOpened;
+        transform.localEulerAngles = rotClosed;
         bLocked = (iRoom > iRoomUs);
 
         if (bLocked && roomObjects != null)

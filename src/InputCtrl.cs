@@ -240,18 +240,21 @@ public class InputCtrl : MonoBehaviour {
 				float r = Mathf.Sqrt( (x-fJoyCenterX)*(x-fJoyCenterX) + (y-fJoyCenterY)*(y-fJoyCenterY));
 				if(r <= fJoyR)
 				{
-					iTouchNoMoveCtrl = i;
+					iTouchNoMoveCtrl = t.fingerId;
 					CalculateRotationFromTouchCoordinate(x, y);
 				}
 			}
 			else if(t.phase == TouchPhase.Canceled || t.phase == TouchPhase.Ended)
 			{
-				if(iTouchNoMoveCtrl == i)
+				if(iTouchNoMoveCtrl == t.fingerId)
+				{
 					iTouchNoMoveCtrl = -1;
+					fJoyRotX = fJoyRotY = 0.0f;
+				}
 			}
 			else
 			{
-				if(iTouchNoMoveCtrl == i)
+				if(iTouchNoMoveCtrl == t.fingerId)
 					CalculateRotationFromTouchCoordinate(x, y);
 			}
 		}

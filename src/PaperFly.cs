@@ -350,7 +350,7 @@ public class PaperFly : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        if (collider.gameObject.tag == "Ammo")
+        if (collision.collider.gameObject.tag == "Ammo")
         {
             return;
         }
@@ -617,7 +617,7 @@ public class PaperFly : MonoBehaviour
 
     void GameStateStealth()
     {
-        fCalibrateTime += Time.deltaTime;
+        fCalibrateTime -= Time.deltaTime;
 
         int iTime = (int)Mathf.Floor(fCalibrateTime - 0.5f) + 1;
         if (iTime <= 0)

@@ -190,6 +190,26 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheTouchJoystickKeepsItsFingerAndCentresWhenReleased()
+    {
+        FlyOnMobile(3, 210f, 130f);
+        Game.Run("click CoinsInfoContinue");
+        Touch tOther = new Touch { fingerId = 1, position = new Vector2(640f, 360f), phase = TouchPhase.Ended };
+        Input.touches = new[] { tOther, new Touch { position = new Vector2(210f, 130f), phase = TouchPhase.Stationary } };
+        Game.Run("wait 0.1");
+        Input.touches = new[] { new Touch { position = new Vector2(50f, 130f), phase = TouchPhase.Moved } };
+        float fRotY = Plane().player.inputCtrl.fRotY;
+        Game.Run("wait 0.5");
+        Assert.True(Plane().player.inputCtrl.fRotY < fRotY);
+
+        Input.touches = new[] { new Touch { position = new Vector2(50f, 130f), phase = TouchPhase.Ended } };
+        Game.Run("wait 0.1");
+        fRotY = Plane().player.inputCtrl.fRotY;
+        Game.Run("wait 0.5");
+        Assert.Equal(fRotY, Plane().player.inputCtrl.fRotY, 2);
+    }
+
+    [Fact]
     public void AnInfoScreensContinueRecalibratesAndResumes()
     {
         FlyOnMobile(2, 640f, 360f);
@@ -239,6 +259,19 @@ public class LevelTests
         sScreen = Game.Run("click TryAgain");
         Assert.Equal("House000", Application.loadedLevelName);
         Assert.Contains("BuySelectLabel: Select", sScreen);
+    }
+
+    [Fact]
+    public void AnAmmoHitDoesNotCrashThePlane()
+    {
+        Game.Start();
+        Game.FlyLevel1();
+        GameObject goAmmo = new GameObject("Ammo");
+        goAmmo.tag = "Ammo";
+        goAmmo.AddComponent<BoxCollider>();
+        string sScreen = Game.Run("hit Ammo", "wait 0.5");
+        Assert.DoesNotContain("CrushedInfo", sScreen);
+        Assert.Equal(7.5f, Plane().rigidbody.velocity.magnitude, 2);
     }
 
     [Theory]
