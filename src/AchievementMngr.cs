@@ -106,7 +106,7 @@ public class AchievementMngr : MonoBehaviour
 					if (lvlMngr.GetRoomStarUnlockCount(iHouse, iFloor, iRoom) > 0)
 					{
 						//Room UnlockCountAchievement
-						NewUsAchRoomUnlock(++iEarnedCoinId, iHouse, iFloor, iRoom, lvlMngr.GetRoomStarUnlockCount(iHouse, iFloor, iRoom), (int)(iRoomUnlockAchId * 100) + 150);
+						NewUsAchRoomUnlock(++iEarnedCoinId, iHouse, iFloor, iRoom, lvlMngr.GetRoomStarUnlockCount(iHouse, iFloor, iRoom), iRoomUnlockAchId * 100 + 150);
 					}
 					iRoomUnlockAchId++;
 

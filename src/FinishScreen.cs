@@ -92,8 +92,8 @@ public class FinishScreen : MonoBehaviour
         }
         else
         {
-            iCoin = (int)Mathf.Lerp((float)iCoin, (float)iCoinTotal, ((1.5f * fAnimTime) / fAnimTotalTime));
-            iTime = (int)Mathf.Lerp((float)iTime, (float)iTimeTotal, ((1.5f * fAnimTime) / fAnimTotalTime));
+            iCoin = (int)Mathf.Lerp(iCoin, iCoinTotal, ((1.5f * fAnimTime) / fAnimTotalTime));
+            iTime = (int)Mathf.Lerp(iTime, iTimeTotal, ((1.5f * fAnimTime) / fAnimTotalTime));
         }
 
         if (iCoin > iCoinTotal)

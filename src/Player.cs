@@ -113,9 +113,9 @@ public class Player : MonoBehaviour
 
                     GameObject goNewPath;
                     if (lvlObj.iLevelNo < 19)
-                        goNewPath = Instantiate<GameObject>(goPathTorusBase) as GameObject;
+                        goNewPath = Instantiate<GameObject>(goPathTorusBase);
                     else
-                        goNewPath = Instantiate<GameObject>(goPathTorusBaseSmall) as GameObject;
+                        goNewPath = Instantiate<GameObject>(goPathTorusBaseSmall);
                     
                     goNewPath.transform.position = v;
                     goNewPath.transform.rotation = Quaternion.LookRotation(v - w, Vector3.up);

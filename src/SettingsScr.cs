@@ -61,9 +61,9 @@ public class SettingsScr : MonoBehaviour
 
     private void SetQualityLevelImages(int iQualityLevel)
     {
-        goImgQuaLowCheck.SetActive((int)iQualityLevel == 0);
-        goImgQuaNormalCheck.SetActive((int)iQualityLevel == 1);
-        goImgQuaHighCheck.SetActive((int)iQualityLevel == 2);
+        goImgQuaLowCheck.SetActive(iQualityLevel == 0);
+        goImgQuaNormalCheck.SetActive(iQualityLevel == 1);
+        goImgQuaHighCheck.SetActive(iQualityLevel == 2);
     }
 
     public void BtnSetQualityLevel(int iQualityLevel)
