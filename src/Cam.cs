@@ -39,7 +39,7 @@ public class Cam : MonoBehaviour
 
     public void SetPosition()
     {
-        if (paperFly.gameState == PaperFly.GameStates.PlaneSelection || paperFly.gameState == PaperFly.GameStates.PlaneSelection)
+        if (paperFly.gameState == PaperFly.GameStates.PlaneSelection)
         {
             GameObject cp = GameObject.FindGameObjectWithTag("SelectionCamPoint");
             GameObject lp = GameObject.FindGameObjectWithTag("SelectionLookAtPoint");

@@ -102,10 +102,7 @@ public class Door : MonoBehaviour
                     stateTarget = States.Closed;
                     if (roomObjects != null && !roomObjects.bUserIn)
                     {
-                        if (roomObjects != null)
-                        {
-                            roomObjects.gameObject.SetActive(false);
-                        }
+                        roomObjects.gameObject.SetActive(false);
                     }
                     if (state == States.Opened)
                         fAnimRemTime = fAnimTime;

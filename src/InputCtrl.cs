@@ -99,8 +99,7 @@ public class InputCtrl : MonoBehaviour {
 		
 		if(GameObject.FindGameObjectWithTag("Player") != null)
 		{
-			Player player = null;
-			player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+			Player player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 			if(player != null)
 				player.guiCalibrate.gameObject.SetActive(newCtrlType == CtrlTypes.Acc || newCtrlType == CtrlTypes.Gyro);
 		}

@@ -131,14 +131,12 @@ public class UserSettings : MonoBehaviour
         LevelMngr lm = GameObject.FindGameObjectWithTag("Player").GetComponent<LevelMngr>();
 
         LevelObj lobj = lm.GetLevelObj(instance.iHouse, instance.iFloor, instance.iRoom, instance.iLevel);
-        int time = lobj.iLevelTime;
-        return time;
+        return lobj.iLevelTime;
     }
 
     public static LevelSaveObj GetLevelSaveObj()
     {
-        LevelSaveObj lso = new LevelSaveObj(instance.iHouse, instance.iFloor, instance.iRoom, instance.iLevel);
-        return lso;
+        return new LevelSaveObj(instance.iHouse, instance.iFloor, instance.iRoom, instance.iLevel);
     }
 
     public static LevelSaveObj GetNextLevelSaveObj()
@@ -152,8 +150,7 @@ public class UserSettings : MonoBehaviour
 
         NextLevelVars(ref iH, ref iR, ref iF, ref iL);
 
-        LevelSaveObj lso = new LevelSaveObj(iH, iF, iR, iL);
-        return lso;
+        return new LevelSaveObj(iH, iF, iR, iL);
     }
 
     public static void NextLevelVars(ref int iH, ref int iR, ref int iF, ref int iL)
