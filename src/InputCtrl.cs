@@ -215,8 +215,8 @@ public class InputCtrl : MonoBehaviour {
 		float baseOfSquare = Mathf.Sqrt(Mathf.Pow(Input.acceleration.y, 2.0f) + Mathf.Pow(Input.acceleration.z, 2.0f));
 		float pitch = Mathf.Atan2(Input.acceleration.x, baseOfSquare);
 		
-		float ay = azimuth * 57.295776f;
-		float pax = -pitch * 57.295776f;
+		float ay = azimuth * Mathf.Rad2Deg;
+		float pax = -pitch * Mathf.Rad2Deg;
 		
 		if(ay < 0.0f)
 			ay = (ay + 180.0f) * -1.0f;
